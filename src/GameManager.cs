@@ -12,6 +12,7 @@ public class GameManager : MonoBehaviour {
         Challenge,
         Survival,
         None,
+        Story,
     }
 
     public Transform[] StartPos;

@@ -197,9 +197,8 @@ public class GunShop : MonoBehaviour {
 	}
 
 	void GetFreeCoin() {
-		// The ad reward callback adds 200 coins straight into PlayerPrefs; the cached coins field
-		// is not updated here.
 		PlayerPrefs.SetInt("Coin",PlayerPrefs.GetInt("Coin",0) + 200);
+		coins = PlayerPrefs.GetInt("Coin", 0);
 		_totalCoinLbl.text = PlayerPrefs.GetInt("Coin", 0).ToString();
 	}
 

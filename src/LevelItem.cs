@@ -76,9 +76,7 @@ public class LevelItem : Move {
 	//获取星星数量的内存 _stars数组是壳面中9个等级 取钱9个星星 starNum星星数量
 	private void SetTheStars() {
 		starNum = PlayerPrefs.GetInt("StarNum"+level.index,0);//取得存储在PlayerPrefs中代表关卡关卡星星个数的内存  值 没有的话取默认值：0
-		// Lights stars 0..starNum-2; the star at starNum-1 is set by neither loop and keeps its
-		// sprite.
-		for(int i = 0; i < starNum-1; i++) {//给前starnum-1个星星设置为高亮
+		for(int i = 0; i < starNum; i++) {//给前starnum个星星设置为高亮
 			_stars[i].spriteName = HaveStar;
 		}
 		for (int i = starNum; i < _stars.Length; i++) {//把starnum++后的status关卡总共可获得的星星，设置未false

@@ -97,9 +97,7 @@ public class LevelSelect : MonoBehaviour {
 				SetParticalPosition(index);
 				break;
 			case Level.State.Challenge:
-				// Unlocks at MaxLevel >= 10 here, while LevelItem draws the lock until MaxLevel >
-				// 10; Survival differs the same way at 15.
-				if(PlayerPrefs.GetInt("MaxLevel",1) < 10) {
+				if(PlayerPrefs.GetInt("MaxLevel",1) <= 10) {
 					commonUIManager.ShowMessageBox(Global.ChapterTitle, Global.ChallengeLockedTip, MessageBox.Style.OnlyOK, RecieveMessageBoxCallBack); 
 				}else {
 					Global.CurLevel = levelManager.levelGroup[index - 1].level;
@@ -115,7 +113,7 @@ public class LevelSelect : MonoBehaviour {
 				}
 				break;
 			case Level.State.Survival:
-				if(PlayerPrefs.GetInt("MaxLevel",1) < 15) {
+				if(PlayerPrefs.GetInt("MaxLevel",1) <= 15) {
 					commonUIManager.ShowMessageBox(Global.ChapterTitle, Global.SurvivalLockTip, MessageBox.Style.OnlyOK, RecieveMessageBoxCallBack); 
 				}else {
 					Global.CurLevel = levelManager.levelGroup[index - 1].level;

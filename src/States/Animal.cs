@@ -411,10 +411,9 @@ namespace States
             action = new StateWithEventMap.StateAction(TargetDead);
             state.addAction(EventType.TargetDead, action);
             action = new StateWithEventMap.StateAction(GameWin);
-            // These two handlers go on the state current at build time, not the new attack state.
-            _fsm._curState.addAction(EventType.GameWin, action);
+            state.addAction(EventType.GameWin, action);
             action = new StateWithEventMap.StateAction(GameOver);
-            _fsm._curState.addAction(EventType.GameOver, action);
+            state.addAction(EventType.GameOver, action);
             return state;
         }
 

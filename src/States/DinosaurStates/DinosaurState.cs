@@ -6,14 +6,14 @@ namespace States.DinosaurStates
     public class DinosaurBaseState : StateWithEventMap
     {
         protected Dinosaur dinosaur;
-        protected Interaction _interaction;
+        protected NavController _interaction;
         /// <summary>
         /// Private constructor: this type cannot be created from outside.
         /// </summary>
         private DinosaurBaseState(Dinosaur dinosaur)
         {
             this.dinosaur = dinosaur;
-            _interaction = dinosaur.GetComponent<Interaction>();
+            _interaction = dinosaur.GetComponent<NavController>();
         }
     }
 

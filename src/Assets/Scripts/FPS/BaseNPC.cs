@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using GameMode = GameManager.GameMode;
 
 namespace Assets.Scripts.FPS
 {
@@ -138,9 +139,6 @@ namespace Assets.Scripts.FPS
             if (type == NPCType.Hostage) hp = 0;
             if (hp <= 0)
             {
-                // Dead is set before the region check, so BegainDead reads hit_head before the
-                // head case sets it; the headshot bonus only applies if hit_head was already true.
-                SetState(state, NPCState.Dead);
                 switch (region)
                 {
                     case AS_BulletHiter.BodyRegion.Head:
@@ -157,6 +155,7 @@ namespace Assets.Scripts.FPS
                     default:
                         break;
                 }
+                SetState(state, NPCState.Dead);
             }
             base.ApplyDamage(damage, region);
 
