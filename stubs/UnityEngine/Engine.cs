@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -18,6 +17,8 @@ namespace UnityEngine
         internal static List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<Invocation> invokes = new List<Invocation>();
+        // components in the order they woke, waiting for their Start
+        static List<Component> startQueue = new List<Component>();
         internal static string pendingScene;
         internal static AsyncOperation pendingOp;
         internal static int building;
@@ -29,8 +30,6 @@ namespace UnityEngine
         public static bool HasQuit;
         public static List<string> Logs = new List<string>();
         public static List<string> Errors = new List<string>();
-        // the project's Script Execution Order: lower runs its Start first (default 0)
-        public static Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -77,7 +76,7 @@ namespace UnityEngine
             scenes.Clear(); resources.Clear(); objects.Clear(); pendingDestroys.Clear(); coroutines.Clear(); invokes.Clear();
             pendingScene = null; pendingOp = null; building = 0; fixedTime = 0;
             ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
-            CurrentScene = ""; HasQuit = false; Logs.Clear(); Errors.Clear(); ExecutionOrder.Clear();
+            CurrentScene = ""; HasQuit = false; Logs.Clear(); Errors.Clear(); startQueue.Clear();
             PlayerPrefs.DeleteAll(); Input.down.Clear(); Input.pressed.Clear();
             Time.time = Time.deltaTime = Time.timeSinceLevelLoad = 0; Time.timeScale = 1; Time.frameCount = 0;
         }
@@ -92,11 +91,11 @@ namespace UnityEngine
             Input.down = Input.pressed;
             Input.pressed = new HashSet<KeyCode>();
 
-            var starting = new List<Component>();
-            ForEach(c => { if (!c.started) starting.Add(c); });
-            foreach (Component c in starting.OrderBy(c => ExecutionOrder.TryGetValue(c.GetType(), out int o) ? o : 0))
+            foreach (Component c in startQueue.ToArray())
             {
-                if (c.started || c.destroyed) continue;
+                if (c.destroyed) startQueue.Remove(c);
+                if (c.destroyed || !c.Enabled || !c.gameObject.InScene || !c.gameObject.activeInHierarchy) continue;
+                startQueue.Remove(c);
                 c.started = true;
                 if (Message(c, "Start") is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
             }
@@ -155,7 +154,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        // every live component of an active scene object (Behaviours only when enabled), in creation order
+        // every started live component of an active scene object (Behaviours only when enabled), in creation order
         static void ForEach(Action<Component> action)
         {
             for (int i = 0; i < objects.Count; i++)
@@ -164,7 +163,7 @@ namespace UnityEngine
                 for (int j = 0; j < go.components.Count && go.InScene; j++)
                 {
                     Component c = go.components[j];
-                    if (c.awoken && !c.destroyed && c.Enabled && go.InScene && go.activeInHierarchy) action(c);
+                    if (c.started && !c.destroyed && c.Enabled && go.InScene && go.activeInHierarchy) action(c);
                 }
             }
         }
@@ -181,6 +180,7 @@ namespace UnityEngine
         internal static void WakeComponent(Component c)
         {
             c.awoken = true;
+            startQueue.Add(c);
             Message(c, "Awake");
             if (c.Enabled && !c.destroyed && c.gameObject.activeInHierarchy) Message(c, "OnEnable");
         }
