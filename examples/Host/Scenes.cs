@@ -343,28 +343,23 @@ static class Scenes
 			status._walkSpeed = 2;
 			status._runSpeed = 8;
 			status._damage = 10;
+			status._attackRange = 8;
 			Dinosaur dinosaur = go.AddComponent<Dinosaur>();
 			dinosaur._startState = "Idle";
 			dinosaur.finalObject = tower;
 			Child(go, "Main/Root_M");
 			Child(go, "ArrowPos");
 		}
-		// PersonSpawn is internal to the game: the host sets it as Unity's serializer does.
-		Component spawn = Child(level, "PersonSpawn").AddComponent(typeof(Person).Assembly.GetType("States.PersonSpawn"));
-		Set(spawn, "startState", "Idle");
-		Set(spawn, "personPrefab", person);
-		Set(spawn, "spawnPoint", At(Child(level, "PersonSpawn/Point"), 10, 0, -15));
-		Set(spawn, "_courage", 50);
+		PersonSpawn spawn = Add<PersonSpawn>(level, "PersonSpawn");
+		spawn.startState = "Idle";
+		spawn.personPrefab = person;
+		spawn.spawnPoint = At(Child(level, "PersonSpawn/Point"), 10, 0, -15);
+		spawn._courage = 50;
 		if(time > 0 || name == "Survival") {
 			SWAT_LevelData data = level.AddComponent<SWAT_LevelData>();
 			data.Missions = new[] { Mission(time, level) };
 		}
 		return level;
-	}
-
-	static void Set(Component component, string field, object value)
-	{
-		component.GetType().GetField(field).SetValue(component, value);
 	}
 
 	static GameObject PersonPrefab()

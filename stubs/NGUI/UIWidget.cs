@@ -22,7 +22,13 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = "";
-    public float fillAmount = 1f;
+    float fill = 1f;
+
+    public float fillAmount
+    {
+        get { return fill; }
+        set { fill = Mathf.Clamp01(value); }
+    }
 }
 
 public class UITexture : UIWidget
