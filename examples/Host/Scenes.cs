@@ -199,7 +199,7 @@ static class Scenes
 		};
 	}
 
-	static void MainScene()
+	internal static void MainScene()
 	{
 		GameObject player = new GameObject("Player");
 		player.tag = "MainPlayer";
@@ -327,7 +327,7 @@ static class Scenes
 	}
 
 	// A level: its dinosaurs idle 40 m out, the tower's foot they go for, and a civilian spawner.
-	static GameObject LevelPrefab(string name, int dinosaurs, int time)
+	internal static GameObject LevelPrefab(string name, int dinosaurs, int time)
 	{
 		GameObject level = Engine.Prefab(name);
 		GameObject tower = At(Child(level, "TowerFoot"), 0, 0, 2);
@@ -362,7 +362,7 @@ static class Scenes
 		return level;
 	}
 
-	static GameObject PersonPrefab()
+	internal static GameObject PersonPrefab()
 	{
 		GameObject go = Engine.Prefab("Person");
 		go.AddComponent<Animation>();

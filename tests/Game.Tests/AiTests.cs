@@ -109,26 +109,12 @@ namespace Game.Tests
             Assert.True(attacker.EqualsCurState("Idle"));
         }
 
-        static GameObject PersonBody(GameObject go, int courage)
-        {
-            go.AddComponent<Animation>();
-            go.AddComponent<AudioSource>();
-            go.AddComponent<NavMeshAgent>();
-            go.AddComponent<NavController>();
-            PersonStatus status = go.AddComponent<PersonStatus>();
-            status.hp = 50;
-            status._runSpeed = 5;
-            status._courage = courage;
-            Go("Main/Root_M", go);
-            return go;
-        }
-
         static T Civilian<T>(Vector3 at, int courage) where T : Person
         {
-            GameObject go = PersonBody(Go("Civilian"), courage);
-            go.transform.position = at;
+            GameObject go = Object.Instantiate(Scenes.PersonPrefab(), at, Quaternion.identity);
             T person = go.AddComponent<T>();
             person._startState = "Idle";
+            person._status._courage = courage;
             person._status.person = person;
             AIContainer.Instance.persons.Add(person);
             return person;
@@ -157,14 +143,12 @@ namespace Game.Tests
         [Fact]
         public void ASpawnedCivilianRunsFromANearDinosaurToTheNearestSafeArea()
         {
-            StartMatch(Level1, GameManager.GameMode.Level, Mission(90, 1), Content("L", new Vector3(20, 0, 0)));
-            // PersonSpawn is internal to the game: set its inspector values as Unity's serializer does
-            Component spawn = Go("Spawner").AddComponent(typeof(Person).Assembly.GetType("States.PersonSpawn"));
-            GameObject point = Go("Point");
-            point.transform.position = new Vector3(5, 0, 0);
-            foreach (var field in new Dictionary<string, object> { { "startState", "Idle" }, { "personPrefab", PersonBody(Engine.Prefab("Person"), 50) }, { "spawnPoint", point }, { "_courage", 50 } })
-                spawn.GetType().GetField(field.Key).SetValue(spawn, field.Value);
-            Engine.Frame();
+            GameObject content = Content("L", new Vector3(20, 0, 0));
+            PersonSpawn spawn = content.transform.Find("PersonSpawn").GetComponent<PersonSpawn>();
+            spawn.gameObject.SetActive(true);
+            spawn.spawnPoint.transform.position = new Vector3(5, 0, 0);
+            Match m = StartMatch(Level1, GameManager.GameMode.Level, Mission(90, 1), content);
+            m.ai.safeAreas[0].transform.position = new Vector3(-50, 0, 0);
             Person person = AIContainer.Instance.persons[0];
             Assert.IsType<IdlePerson>(person);
             Engine.Frame();

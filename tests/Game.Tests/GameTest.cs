@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using Assets.Scripts.FPS;
+using States;
 using UnityEngine;
 using Xunit;
 
@@ -7,9 +10,10 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Each test starts from a fresh engine and fresh game statics (xunit makes one instance per test).
+    /// Each test starts from a fresh engine and fresh game statics (xunit makes one instance per test),
+    /// with the host example's scenes and resources registered as the program's start does.
     /// </summary>
-    public abstract partial class GameTest
+    public abstract class GameTest
     {
         protected GameTest()
         {
@@ -27,6 +31,90 @@ namespace Game.Tests
             Assets.Scripts.FPS.NpcContainer.Instance = null;
             Data.levelMap = null;
             Data.weaponList = null;
+            Scenes.Register();
+        }
+
+        /// <summary>Loads the scene and runs the frame that starts its scripts.</summary>
+        protected static void Open(string scene)
+        {
+            Application.LoadLevel(scene);
+            Engine.Frame();
+            Engine.Frame();
+        }
+
+        protected static T Find<T>(string path) where T : Component
+        {
+            return GameObject.Find(path).GetComponent<T>();
+        }
+
+        protected static string Text(string path)
+        {
+            return Find<UILabel>(path).text;
+        }
+
+        /// <summary>The open message box window, or null.</summary>
+        protected static CommonUIDetail Box()
+        {
+            return UnityEngine.Object.FindObjectsOfType<CommonUIDetail>().FirstOrDefault();
+        }
+
+        // ---- the match ----
+        protected class Match
+        {
+            public GameManager game;
+            public UIInit hud;
+            public ShowFreeRevive revive;
+            public OverPanelInit over;
+            public ButtonCtrl ctrl;
+            public OpticalSight sight;
+            public Camera action;
+            public AIContainer ai;
+        }
+
+        protected static SWAT_LevelData.LevelMission Mission(int time, int kills, int cars = 0, int score = 0)
+        {
+            return new SWAT_LevelData.LevelMission { LimitTime = time, KillEnemy = kills, ShootCar = cars, GetScore = score, PlayerPos = 1 };
+        }
+
+        /// <summary>
+        /// A level's content as the host builds it, with its dinosaurs moved to the points given and
+        /// its civilian spawner switched off.
+        /// </summary>
+        protected static GameObject Content(string name, params Vector3[] dinosaurs)
+        {
+            GameObject level = Scenes.LevelPrefab(name, dinosaurs.Length, 0);
+            for (int i = 0; i < dinosaurs.Length; i++)
+                level.transform.Find("Dinosaur" + (i + 1)).position = dinosaurs[i];
+            level.transform.Find("PersonSpawn").gameObject.SetActive(false);
+            return level;
+        }
+
+        /// <summary>
+        /// The host's match scene as Loading leaves it: the level chosen, its content under the
+        /// Resources path of the mode, the mission given in every level's place (Challenge and
+        /// Survival carry theirs in the content).
+        /// </summary>
+        protected static Match StartMatch(Level level, GameManager.GameMode mode, SWAT_LevelData.LevelMission mission, GameObject content = null)
+        {
+            Global.CurLevel = level;
+            Global.CurrentMode = mode;
+            Global.CurWeapon = new Weapon { zoom = 8 };
+            content = content ?? Content("Content");
+            if (mode != GameManager.GameMode.Level)
+                (content.GetComponent<SWAT_LevelData>() ?? content.AddComponent<SWAT_LevelData>()).Missions = new[] { mission };
+            Engine.AddResource(mode == GameManager.GameMode.Level ? "Levels/Level " + level.index : mode + "/" + mode, content);
+            Engine.RegisterScene(Global.mainScene1, () =>
+            {
+                Scenes.MainScene();
+                Find<SWAT_LevelData>("GameManager").Missions = Enumerable.Repeat(mission, 20).ToArray();
+            });
+            Open(Global.mainScene1);
+            GameManager g = GameManager.instance;
+            return new Match
+            {
+                game = g, hud = g.GamePlane, revive = g.ShowFreeRivive.GetComponent<ShowFreeRevive>(), over = g.OverPlane, ctrl = g.ctrl,
+                sight = g.FPSCamera.GetComponentInChildren<OpticalSight>(), action = g.ActionCamera.GetComponent<Camera>(), ai = AIContainer.Instance,
+            };
         }
 
         /// <summary>The object at a slash path under parent (or a new root), made where missing.</summary>

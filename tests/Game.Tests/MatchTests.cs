@@ -42,9 +42,9 @@ namespace Game.Tests
             Assert.False(m.hud.CarTransform.gameObject.activeSelf);
             Assert.False(m.hud.ScoreTransform.gameObject.activeSelf);
             Assert.Equal("42", m.hud.GoldNumLabel.text);
-            Assert.Equal("Level 2", Text("UI/Tip/Name"));
-            Assert.Equal("C2", Text("UI/Tip/Content"));
-            Assert.Equal("X 2", Text("UI/Tip/EnemyIcon/Num"));
+            Assert.Equal("Level 2", Text("UIRoot/TipPanel/Lbl_Name"));
+            Assert.Equal("C2", Text("UIRoot/TipPanel/Lbl_Content"));
+            Assert.Equal("X 2", Text("UIRoot/TipPanel/Target/EnemyIcon/Num"));
             Assert.False(m.hud.HurtEffect.activeSelf);
             Assert.Empty(Engine.Errors);
         }
@@ -60,7 +60,7 @@ namespace Game.Tests
             Assert.Equal("0", m.hud.EnemyNumLabel.text);
             Assert.True(m.hud.CarTransform.gameObject.activeSelf);
             AssertNear(new Vector3(0, -140, 0), m.hud.CarTransform.localPosition);
-            Assert.Equal(describe, Text("UI/Tip/Describe"));
+            Assert.Equal(describe, Text("UIRoot/TipPanel/Lbl_Describe"));
         }
 
         // ---- G2 ----
@@ -287,12 +287,12 @@ namespace Game.Tests
             Match m = StartMatch(Lvl(1), Mode.Level, Mission(90, 1));
             OpticalSight sight = m.sight;
             Camera cam = m.game.FPSCamera.GetComponent<Camera>();
-            ETCTouchPad pad = Find<ETCTouchPad>("UI/TouchPad");
+            ETCTouchPad pad = Find<ETCTouchPad>("UIRoot/TouchPad");
             sight.SetActive(true);
             sight.Zoom();
-            Assert.False(GameObject.Find("UI/Crosshair") != null);
-            Assert.NotNull(GameObject.Find("UI/GunZoom"));
-            Assert.Equal("Scope2", Find<UISprite>("UI/Scope").spriteName);
+            Assert.False(GameObject.Find("UIRoot/Crosshair") != null);
+            Assert.NotNull(GameObject.Find("UIRoot/GunZoom"));
+            Assert.Equal("Scope2", Find<UISprite>("UIRoot/Scope").spriteName);
             Assert.Equal(3f, pad.axisX.speed);
             Assert.Equal(2f, pad.axisY.speed);
             sight.ComputeZoomFOV();
@@ -303,8 +303,8 @@ namespace Game.Tests
             sight.Zoom();
             sight.Zoom();
             Assert.Equal(1, sight.IndexZoom);
-            Assert.NotNull(GameObject.Find("UI/Crosshair"));
-            Assert.Equal("Scope1", Find<UISprite>("UI/Scope").spriteName);
+            Assert.NotNull(GameObject.Find("UIRoot/Crosshair"));
+            Assert.Equal("Scope1", Find<UISprite>("UIRoot/Scope").spriteName);
             sight.ComputeZoomFOV();
             Assert.Equal(51.36f, cam.fieldOfView, 2);
         }
@@ -318,11 +318,11 @@ namespace Game.Tests
             sight.firePoint.position = new Vector3(1, 2, 3);
             sight.InfraredTarget();
             Assert.True(sight.target.activeSelf && sight.point.activeSelf);
-            Assert.False(GameObject.Find("UI/Crosshair") != null);
+            Assert.False(GameObject.Find("UIRoot/Crosshair") != null);
             AssertNear(new Vector3(1, 2, 3), sight.BulletPoint());
             sight.Zoom(3);
             Assert.False(sight.target.activeSelf || sight.point.activeSelf);
-            Assert.Equal("Scope3", Find<UISprite>("UI/Scope").spriteName);
+            Assert.Equal("Scope3", Find<UISprite>("UIRoot/Scope").spriteName);
             sight.Zoom(2.7f);
             Assert.Equal(2, sight.IndexZoom);
             sight.Zoom(9f);

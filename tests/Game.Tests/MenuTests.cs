@@ -7,11 +7,6 @@ namespace Game.Tests
     /// <summary>M1-M6: start page, gun shop, level select, loading, message box, ads; Data's rules.</summary>
     public class MenuTests : GameTest
     {
-        public MenuTests()
-        {
-            RegisterMenus();
-        }
-
         static void Click(string path)
         {
             GameObject.Find(path).SendMessage("OnClick");
@@ -23,11 +18,11 @@ namespace Game.Tests
         public void ANewPlayersStartPageShowsNoCoinsTheGiftAdds200AndStartOpensTheGunShop()
         {
             Open(Global.startPage);
-            Assert.Equal("0", Text("StartUI/Coins"));
-            Assert.Equal(Global.titlename, Find<UISprite>("StartUI/Title").spriteName);
-            StartHunt hunt = Find<StartHunt>("StartUI");
+            Assert.Equal("0", Text("UIRoot/Coins/Lbl_Coin"));
+            Assert.Equal(Global.titlename, Find<UISprite>("UIRoot/Title").spriteName);
+            StartHunt hunt = Find<StartHunt>("UIRoot");
             hunt.OnGiftClick();
-            Assert.Equal("200", Text("StartUI/Coins"));
+            Assert.Equal("200", Text("UIRoot/Coins/Lbl_Coin"));
             Assert.Equal(200, PlayerPrefs.GetInt("Coin"));
             hunt.OnStartClick();
             Engine.Frame();
@@ -39,7 +34,7 @@ namespace Game.Tests
         public void StartPageGetCoinReplaysToTheShopOptionTogglesMoreAndEscapeGoToTheSdk()
         {
             Open(Global.startPage);
-            StartHunt hunt = Find<StartHunt>("StartUI");
+            StartHunt hunt = Find<StartHunt>("UIRoot");
             hunt.OnOptionClick();
             Assert.True(hunt._options.panel.activeSelf);
             hunt.OnOptionClick();
@@ -64,22 +59,22 @@ namespace Game.Tests
             Open(Global.startPage);
             PlayerPrefs.SetInt("Coin", 2500);
             Open(Global.gunShop);
-            Assert.Equal("Hunter", Text("GunShop/Window/Statue/GunName/Lbl_Name"));
-            Assert.False(GameObject.Find("GunShop/Window/Icons/0").transform.Find("Lock").gameObject.activeSelf);
-            Click("GunShop/Window/Btn_Forward");
-            Assert.Equal("Scout", Text("GunShop/Window/Statue/GunName/Lbl_Name"));
-            Assert.Equal("2000", Text("GunShop/Window/Sell/Btn_Buy/Lbl_SellCoin"));
-            Assert.Equal(90f / Global.maxPower, Find<UISlider>("GunShop/Window/Statue/Power").value, 3);
-            Assert.False(Find<Collider>("GunShop/Window/ButtomUI/Btn_Play").enabled);
+            Assert.Equal("Hunter", Text("UIRoot/GunShop/Window/Statue/GunName/Lbl_Name"));
+            Assert.False(GameObject.Find("UIRoot/GunShop/Window/Icons/0").transform.Find("Lock").gameObject.activeSelf);
+            Click("UIRoot/GunShop/Window/Btn_Forward");
+            Assert.Equal("Scout", Text("UIRoot/GunShop/Window/Statue/GunName/Lbl_Name"));
+            Assert.Equal("2000", Text("UIRoot/GunShop/Window/Sell/Btn_Buy/Lbl_SellCoin"));
+            Assert.Equal(90f / Global.maxPower, Find<UISlider>("UIRoot/GunShop/Window/Statue/Power").value, 3);
+            Assert.False(Find<Collider>("UIRoot/GunShop/Window/ButtomUI/Btn_Play").enabled);
 
-            Click("GunShop/Window/Sell/Btn_Buy");
+            Click("UIRoot/GunShop/Window/Sell/Btn_Buy");
             Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
-            Assert.Equal("500", Text("GunShop/Window/TopUI/Lbl_Coin"));
+            Assert.Equal("500", Text("UIRoot/GunShop/Window/TopUI/Lbl_Coin"));
             Assert.Equal(3, PlayerPrefs.GetInt("Weapon"));
-            Assert.Null(GameObject.Find("GunShop/Window/Lock"));
-            Assert.True(Find<Collider>("GunShop/Window/ButtomUI/Btn_Play").enabled);
+            Assert.Null(GameObject.Find("UIRoot/GunShop/Window/Lock"));
+            Assert.True(Find<Collider>("UIRoot/GunShop/Window/ButtomUI/Btn_Play").enabled);
 
-            Click("GunShop/Window/ButtomUI/Btn_Play");
+            Click("UIRoot/GunShop/Window/ButtomUI/Btn_Play");
             Assert.Equal(1, PlayerPrefs.GetInt("SelectGun"));
             Assert.Equal(Global.selectLevel, Engine.CurrentScene);
             Assert.Empty(Engine.Errors);
@@ -91,14 +86,14 @@ namespace Game.Tests
             Open(Global.startPage);
             PlayerPrefs.SetInt("Coin", 1900);
             Open(Global.gunShop);
-            Click("GunShop/Window/Btn_Forward");
-            Click("GunShop/Window/Sell/Btn_Buy");
+            Click("UIRoot/GunShop/Window/Btn_Forward");
+            Click("UIRoot/GunShop/Window/Sell/Btn_Buy");
             Assert.Equal(Global.GetCoinTip, Box()._contentLbl.text);
             Assert.Equal(1900, PlayerPrefs.GetInt("Coin"));
             Box().OnFreeCoinClick();
             Engine.Frame();
-            Assert.Equal("2100", Text("GunShop/Window/TopUI/Lbl_Coin"));
-            Click("GunShop/Window/Sell/Btn_Buy");
+            Assert.Equal("2100", Text("UIRoot/GunShop/Window/TopUI/Lbl_Coin"));
+            Click("UIRoot/GunShop/Window/Sell/Btn_Buy");
             Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
             Assert.Equal(3, PlayerPrefs.GetInt("Weapon"));
         }
@@ -108,11 +103,11 @@ namespace Game.Tests
         {
             Open(Global.startPage);
             Open(Global.gunShop);
-            Click("GunShop/Window/Icons/3");
-            Assert.Equal("Marksman", Text("GunShop/Window/Statue/GunName/Lbl_Name"));
-            Assert.True(GameObject.Find("GunShop/Window/Icons/3").transform.Find("Choose").gameObject.activeSelf);
-            Click("GunShop/Window/Btn_Backward");
-            Assert.Equal("Ranger", Text("GunShop/Window/Statue/GunName/Lbl_Name"));
+            Click("UIRoot/GunShop/Window/Icons/3");
+            Assert.Equal("Marksman", Text("UIRoot/GunShop/Window/Statue/GunName/Lbl_Name"));
+            Assert.True(GameObject.Find("UIRoot/GunShop/Window/Icons/3").transform.Find("Choose").gameObject.activeSelf);
+            Click("UIRoot/GunShop/Window/Btn_Backward");
+            Assert.Equal("Ranger", Text("UIRoot/GunShop/Window/Statue/GunName/Lbl_Name"));
             Engine.Run(1);
             AssertNear(0, GameObject.Find("Guns/Gun2").transform.position.x);
 
@@ -122,7 +117,7 @@ namespace Game.Tests
             Assert.Equal(-20f, gun.transform.Find("Model").GetComponent<Rigidbody>().angularVelocity.y);
             gun.SendMessage("OnDragEnd");
 
-            Click("GunShop/Window/TopUI/Btn_Back");
+            Click("UIRoot/GunShop/Window/TopUI/Btn_Back");
             Assert.Equal(Global.startPage, Engine.CurrentScene);
             Open(Global.gunShop);
             Engine.PressKey(KeyCode.Escape);
@@ -136,18 +131,18 @@ namespace Game.Tests
         {
             Open(Global.startPage);
             Open(Global.selectLevel);
-            Assert.Equal("Level_01", Find<UISprite>("LevelUI/ChapterPanel/Level1/Lock").spriteName);
-            Assert.Equal("Level_02", Find<UISprite>("LevelUI/ChapterPanel/Level2/Lock").spriteName);
-            Assert.Equal("Level 1", Text("LevelUI/Info/Name"));
-            Assert.Equal("350", Text("LevelUI/Info/Reward"));
-            Assert.Equal("X 1", Text("LevelUI/Info/EnemyIcon/Target"));
-            Assert.Equal("Chapter One", Text("LevelUI/Chapter/ChapterIndexLbl"));
+            Assert.Equal("Level_01", Find<UISprite>("UIRoot/ChapterPanel/Level1/Lock").spriteName);
+            Assert.Equal("Level_02", Find<UISprite>("UIRoot/ChapterPanel/Level2/Lock").spriteName);
+            Assert.Equal("Level 1", Text("UIRoot/Info/Lbl_Name"));
+            Assert.Equal("350", Text("UIRoot/Info/Lbl_Reward"));
+            Assert.Equal("X 1", Text("UIRoot/Info/EnemyIcon/Lbl_Target"));
+            Assert.Equal("Chapter One", Text("UIRoot/Chapter/ChapterIndexLbl"));
             Assert.Equal(1, Global.CurLevel.index);
 
-            Click("LevelUI/ChapterPanel/Level2");
+            Click("UIRoot/ChapterPanel/Level2");
             Assert.Equal(Global.ChapterLockedTip, Box()._contentLbl.text);
             Box().OnOKClick();
-            Click("LevelUI/Play");
+            Click("UIRoot/Btn_Play");
             Assert.Equal(Global.loading, Engine.CurrentScene);
             Assert.Equal(GameManager.GameMode.Level, Global.CurrentMode);
             Assert.Empty(Engine.Errors);
@@ -163,9 +158,9 @@ namespace Game.Tests
             Open(Global.startPage);
             Open(Global.selectLevel);
             foreach (string star in new[] { "Star1", "Star2", "Star3" })
-                Assert.Equal("Star_02", Find<UISprite>("LevelUI/ChapterPanel/Level1/" + star).spriteName);
-            Assert.Equal("Star_02", Find<UISprite>("LevelUI/ChapterPanel/Level2/Star1").spriteName);
-            Assert.Equal("Star_01", Find<UISprite>("LevelUI/ChapterPanel/Level2/Star2").spriteName);
+                Assert.Equal("Star_02", Find<UISprite>("UIRoot/ChapterPanel/Level1/" + star).spriteName);
+            Assert.Equal("Star_02", Find<UISprite>("UIRoot/ChapterPanel/Level2/Star1").spriteName);
+            Assert.Equal("Star_01", Find<UISprite>("UIRoot/ChapterPanel/Level2/Star2").spriteName);
         }
 
         [Theory]
@@ -178,10 +173,11 @@ namespace Game.Tests
             PlayerPrefs.SetInt("MaxLevel", maxLevel);
             Open(Global.startPage);
             Open(Global.selectLevel);
-            Assert.Equal(open ? "Level_01" : "Level_02", Find<UISprite>("LevelUI/ChapterPanel/Level" + index + "/Lock").spriteName);
-            Click("LevelUI/ChapterPanel/Level" + index);
+            Assert.Equal(index, Find<LevelItem>("UIRoot/ChapterPanel/" + mode).index);
+            Assert.Equal(open ? "Level_01" : "Level_02", Find<UISprite>("UIRoot/ChapterPanel/" + mode + "/Lock").spriteName);
+            Click("UIRoot/ChapterPanel/" + mode);
             Assert.Equal(open, Box() == null);
-            Assert.Equal(open ? mode : "Level 1", Text("LevelUI/Info/Name"));
+            Assert.Equal(open ? mode : "Level 1", Text("UIRoot/Info/Lbl_Name"));
         }
 
         [Fact]
@@ -189,23 +185,23 @@ namespace Game.Tests
         {
             Open(Global.startPage);
             Open(Global.selectLevel);
-            Assert.False(GameObject.Find("LevelUI/Left") != null);
-            Click("LevelUI/Right");
-            Assert.Equal("Chapter Two", Text("LevelUI/Chapter/ChapterIndexLbl"));
-            GameObject item = GameObject.Find("LevelUI/ChapterPanel/Level3");
+            Assert.False(GameObject.Find("UIRoot/Btn_Left") != null);
+            Click("UIRoot/Btn_Right");
+            Assert.Equal("Chapter Two", Text("UIRoot/Chapter/ChapterIndexLbl"));
+            GameObject item = GameObject.Find("UIRoot/ChapterPanel/Level3");
             item.SendMessage("OnDragStart");
             item.SendMessage("OnDrag", new Vector2(-30, 0));
             item.SendMessage("OnDragEnd");
             Assert.Equal(3, Global.ChapterCurrentIndex);
-            Click("LevelUI/Right");
+            Click("UIRoot/Btn_Right");
             Assert.Equal(4, Global.ChapterCurrentIndex);
-            Assert.Null(GameObject.Find("LevelUI/Right"));
-            Click("LevelUI/Left");
-            Assert.Equal("Chapter Three", Text("LevelUI/Chapter/ChapterIndexLbl"));
+            Assert.Null(GameObject.Find("UIRoot/Btn_Right"));
+            Click("UIRoot/Btn_Left");
+            Assert.Equal("Chapter Three", Text("UIRoot/Chapter/ChapterIndexLbl"));
             Engine.Run(2);
-            AssertNear(-2 * Global.ChapterOffset, GameObject.Find("LevelUI/ChapterPanel").transform.localPosition.x, 1);
+            AssertNear(-2 * Global.ChapterOffset, GameObject.Find("UIRoot/ChapterPanel").transform.localPosition.x, 1);
 
-            Click("LevelUI/Back");
+            Click("UIRoot/TopUI/Btn_Back");
             Assert.Equal(Global.gunShop, Engine.CurrentScene);
             Open(Global.selectLevel);
             Engine.PressKey(KeyCode.Escape);
@@ -231,17 +227,21 @@ namespace Game.Tests
         [Fact]
         public void LoadingShowsOneTipFillsTheBarOver200FramesThenOpensTheMatch()
         {
+            Open(Global.startPage);
+            Global.CurLevel = Data.levelMap[1];
             Open(Global.loading);
-            GameObject[] tips = Find<Loading>("LoadingUI").Messages;
+            GameObject[] tips = Find<Loading>("UIRoot/Loading").Messages;
             Assert.Single(tips, t => t.activeSelf);
             Assert.Equal(Global.message3, tips[2].GetComponent<UILabel>().text);
             for (int i = 0; i < 100; i++)
                 Engine.Frame();
-            AssertNear(0.5f, Find<UISlider>("LoadingUI/Slider").value, 0.02f);
+            AssertNear(0.5f, Find<UISlider>("UIRoot/Loading/Slider").value, 0.02f);
             Assert.Equal(Global.loading, Engine.CurrentScene);
             for (int i = 0; i < 101; i++)
                 Engine.Frame();
             Assert.Equal(Global.mainScene1, Engine.CurrentScene);
+            Engine.Frame();
+            Assert.Empty(Engine.Errors);
         }
 
         // ---- M5 ----
@@ -273,7 +273,7 @@ namespace Game.Tests
         public void ReMoveMessageBoxClosesTheOpenWindows()
         {
             Open(Global.startPage);
-            Find<StartHunt>("StartUI").GetCoin();
+            Find<StartHunt>("UIRoot").GetCoin();
             Engine.Frame();
             Assert.NotNull(Box());
             AssertNear(-80, Box().replay.transform.localPosition.x);
@@ -307,11 +307,11 @@ namespace Game.Tests
             Assert.Contains("RiseSdk: ShowBanner(default, 4)", Engine.Logs);
             SDKInit.Instance.hasFree = false;
             Open(Global.gunShop);
-            Assert.False(GameObject.Find("GunShop/Window/TopUI/Btn_FreeView") != null);
+            Assert.False(GameObject.Find("UIRoot/GunShop/Window/TopUI/Btn_FreeView") != null);
             Assert.Contains("RiseSdk: CloseBanner()", Engine.Logs);
             SDKInit.Instance.hasFree = true;
             Open(Global.gunShop);
-            Assert.NotNull(GameObject.Find("GunShop/Window/TopUI/Btn_FreeView"));
+            Assert.NotNull(GameObject.Find("UIRoot/GunShop/Window/TopUI/Btn_FreeView"));
         }
     }
 }
