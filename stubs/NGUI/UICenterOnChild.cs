@@ -4,13 +4,8 @@ using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour
 {
-    GameObject mCenteredObject;
-
-    public GameObject centeredObject { get { return mCenteredObject; } }
-
     public void CenterOn(Transform target)
     {
-        mCenteredObject = target.gameObject;
         Transform panel = target.parent;
         panel.localPosition = new Vector3(-target.localPosition.x, -target.localPosition.y, panel.localPosition.z);
     }
