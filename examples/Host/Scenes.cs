@@ -30,21 +30,21 @@ static class Scenes
 		Engine.AddResource("Survival/Survival", LevelPrefab("Survival", 3, 0));
 	}
 
-	// The object at path below parent (a path of names), made where missing.
-	static GameObject Child(GameObject parent, string path)
+	// The object at path below parent (a path of names; no parent: a new root), made where missing.
+	internal static GameObject Child(GameObject parent, string path)
 	{
 		foreach(string name in path.Split('/')) {
-			Transform t = parent.transform.Find(name);
+			Transform t = parent == null ? null : parent.transform.Find(name);
 			if(t == null) {
 				t = new GameObject(name).transform;
-				t.parent = parent.transform;
+				t.parent = parent == null ? null : parent.transform;
 			}
 			parent = t.gameObject;
 		}
 		return parent;
 	}
 
-	static T Add<T>(GameObject parent, string path) where T : Component
+	internal static T Add<T>(GameObject parent, string path) where T : Component
 	{
 		return Child(parent, path).AddComponent<T>();
 	}

@@ -218,25 +218,25 @@ namespace Game.Tests
         /// <summary>The hero the NPCs look for (tag Player, child FPSmain) and their container.</summary>
         static void Hero()
         {
-            GameObject hero = Go("Hero");
+            GameObject hero = Scenes.Child(null, "Hero");
             hero.tag = "Player";
-            Go("FPSmain", hero);
+            Scenes.Child(hero, "FPSmain");
             hero.AddComponent<Collider>().radius = 3;
-            Add<NpcContainer>("Npcs");
+            Scenes.Add<NpcContainer>(null, "Npcs");
         }
 
         static T Npc<T>(Vector3 at, bool enemy, bool gun, int group = 0, Line.Mode mode = Line.Mode.Once) where T : BaseNPC
         {
-            GameObject go = Go("Npc");
+            GameObject go = Scenes.Child(null, "Npc");
             go.transform.position = at;
             go.AddComponent<Animation>();
-            Go(BaseNPCFirePoint, go);
+            Scenes.Child(go, BaseNPCFirePoint);
             T npc = go.AddComponent<T>();
             npc.SetAnimationHash(new[] { "Idle", "Chat", "Walk", "Run", "Observe", "Attack", "Bolt", "DeathF", "DeathB", "Delivery" });
             var nodes = new GameObject[3];
             for (int i = 0; i < 3; i++)
             {
-                nodes[i] = Go("Node");
+                nodes[i] = Scenes.Child(null, "Node");
                 nodes[i].transform.position = at + new Vector3(0, 0, i);
             }
             npc.Init(nodes, mode, enemy, gun, true, group, null);
@@ -346,12 +346,12 @@ namespace Game.Tests
             IdleNPC npc = Npc<IdleNPC>(new Vector3(0, 0, 2), true, false);
             npc.gameObject.AddComponent<Collider>();
             Engine.Frame();
-            var barrel = Add<DestructibleObject>("Barrel");
+            var barrel = Scenes.Add<DestructibleObject>(null, "Barrel");
             barrel.hp = 50;
             barrel.score = 20;
             barrel.CanExplosion = true;
             barrel.ExplosionRange = 5;
-            Rigidbody near = Add<Rigidbody>("Near"), far = Add<Rigidbody>("Far");
+            Rigidbody near = Scenes.Add<Rigidbody>(null, "Near"), far = Scenes.Add<Rigidbody>(null, "Far");
             near.transform.position = new Vector3(3, 0, 0);
             far.transform.position = new Vector3(20, 0, 0);
             near.gameObject.AddComponent<Collider>();
@@ -370,10 +370,10 @@ namespace Game.Tests
         [Fact]
         public void AHitKicksATireUpwardOncePerContact()
         {
-            Rigidbody body = Add<Rigidbody>("Tire");
+            Rigidbody body = Scenes.Add<Rigidbody>(null, "Tire");
             TireStatus tire = body.gameObject.AddComponent<TireStatus>();
             tire.gameObject.AddComponent<Collider>();
-            GameObject bullet = Go("Bullet");
+            GameObject bullet = Scenes.Child(null, "Bullet");
             bullet.transform.eulerAngles = new Vector3(90, 0, 0);
             bullet.AddComponent<Collider>();
             tire.SendMessage("OnTriggerEnter", bullet.GetComponent<Collider>());

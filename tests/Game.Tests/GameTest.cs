@@ -117,25 +117,6 @@ namespace Game.Tests
             };
         }
 
-        /// <summary>The object at a slash path under parent (or a new root), made where missing.</summary>
-        protected static GameObject Go(string path, GameObject parent = null)
-        {
-            foreach (string part in path.Split('/'))
-            {
-                Transform t = parent != null ? parent.transform.Find(part) : null;
-                GameObject go = t != null ? t.gameObject : new GameObject(part);
-                if (t == null && parent != null)
-                    go.transform.parent = parent.transform;
-                parent = go;
-            }
-            return parent;
-        }
-
-        protected static T Add<T>(string path, GameObject parent = null) where T : Component
-        {
-            return Go(path, parent).AddComponent<T>();
-        }
-
         protected static void AssertNear(float expected, float actual, float tolerance = 0.01f)
         {
             Assert.True(Math.Abs(expected - actual) <= tolerance, "expected " + expected + " got " + actual);

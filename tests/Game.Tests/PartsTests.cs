@@ -16,9 +16,9 @@ namespace Game.Tests
             SmoothFollow cam = null;
             Engine.Build(() =>
             {
-                target = Go("Target");
+                target = Scenes.Child(null, "Target");
                 target.transform.eulerAngles = new Vector3(0, 90, 0);
-                cam = Add<SmoothFollow>("Camera");
+                cam = Scenes.Add<SmoothFollow>(null, "Camera");
                 cam.target = target.transform;
             });
             Engine.Frame();
@@ -35,9 +35,9 @@ namespace Game.Tests
             KeepYZRotation keep = null;
             Engine.Build(() =>
             {
-                GameObject parent = Go("Gun");
+                GameObject parent = Scenes.Child(null, "Gun");
                 parent.transform.eulerAngles = new Vector3(0, 45, 0);
-                keep = Add<KeepYZRotation>("Sight", parent);
+                keep = Scenes.Add<KeepYZRotation>(parent, "Sight");
                 keep.transform.localEulerAngles = new Vector3(30, 40, 50);
             });
             Engine.Frame();
@@ -48,7 +48,7 @@ namespace Game.Tests
         public void ProjectorSlidesBackForItsDurationThenStops()
         {
             Projector p = null;
-            Engine.Build(() => p = Add<Projector>("Decal"));
+            Engine.Build(() => p = Scenes.Add<Projector>(null, "Decal"));
             Engine.Run(3);
             Assert.False(p.move);
             float z = p.transform.position.z;
@@ -63,9 +63,9 @@ namespace Game.Tests
             Ladder ladder = null;
             Engine.Build(() =>
             {
-                ladder = Add<Ladder>("Ladder");
-                ladder.downPoint = Go("Down");
-                ladder.upPoint = Go("Up");
+                ladder = Scenes.Add<Ladder>(null, "Ladder");
+                ladder.downPoint = Scenes.Child(null, "Down");
+                ladder.upPoint = Scenes.Child(null, "Up");
                 ladder.upPoint.transform.position = new Vector3(0, 3, 4);
             });
             AssertNear(new Vector3(0, 0.6f, 0.8f), ladder.Dirction);
@@ -77,7 +77,7 @@ namespace Game.Tests
             Adjust adjust = null;
             Engine.Build(() =>
             {
-                adjust = Add<Adjust>("Bar");
+                adjust = Scenes.Add<Adjust>(null, "Bar");
                 adjust.sprite = adjust.gameObject.AddComponent<SpriteRenderer>();
                 adjust.sprite.sprite = new Sprite();
             });
@@ -91,8 +91,8 @@ namespace Game.Tests
             Terrain t = null, l = null, r = null, top = null, b = null;
             Engine.Build(() =>
             {
-                l = Add<Terrain>("L"); r = Add<Terrain>("R"); top = Add<Terrain>("T"); b = Add<Terrain>("B");
-                t = Add<Terrain>("Middle");
+                l = Scenes.Add<Terrain>(null, "L"); r = Scenes.Add<Terrain>(null, "R"); top = Scenes.Add<Terrain>(null, "T"); b = Scenes.Add<Terrain>(null, "B");
+                t = Scenes.Add<Terrain>(null, "Middle");
                 TerrainNeighbors n = t.gameObject.AddComponent<TerrainNeighbors>();
                 n.left = l; n.right = r; n.top = top; n.bottom = b;
             });
@@ -105,13 +105,13 @@ namespace Game.Tests
         [Fact]
         public void CopyTransformsRecurseCopiesMatchingChildrenOnly()
         {
-            GameObject src = Go("Alive/Root/Spine");
+            GameObject src = Scenes.Child(null, "Alive/Root/Spine");
             src.transform.root.position = new Vector3(1, 2, 3);
             src.transform.localPosition = new Vector3(0, 1, 0);
-            GameObject dst = Go("Ragdoll/Root/Spine");
-            GameObject extra = Go("Ragdoll/Extra");
+            GameObject dst = Scenes.Child(null, "Ragdoll/Root/Spine");
+            GameObject extra = Scenes.Child(null, "Ragdoll/Extra");
             extra.transform.position = new Vector3(9, 9, 9);
-            BASE_Status status = Add<BASE_Status>("Status");
+            BASE_Status status = Scenes.Add<BASE_Status>(null, "Status");
 
             status.CopyTransformsRecurse(src.transform.root, dst.transform.root.gameObject);
 
@@ -127,11 +127,11 @@ namespace Game.Tests
             Spline[] roads = null;
             Engine.Build(() =>
             {
-                CarSpawner spawner = Add<CarSpawner>("Cars");
+                CarSpawner spawner = Scenes.Add<CarSpawner>(null, "Cars");
                 GameObject car = Engine.Prefab("Car");
                 car.AddComponent<CarAnimator>();
                 spawner.cars = new[] { car };
-                roads = new[] { Add<Spline>("Road0"), Add<Spline>("Road1"), Add<Spline>("Road2") };
+                roads = new[] { Scenes.Add<Spline>(null, "Road0"), Scenes.Add<Spline>(null, "Road1"), Scenes.Add<Spline>(null, "Road2") };
                 spawner.roads = roads;
             });
             Engine.Frame();
@@ -153,11 +153,11 @@ namespace Game.Tests
             Animation anim = null;
             Engine.Build(() =>
             {
-                sniper = Add<MainMenuSniper>("Sniper");
+                sniper = Scenes.Add<MainMenuSniper>(null, "Sniper");
                 anim = sniper.gameObject.AddComponent<Animation>();
                 sniper.gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "Shot" };
                 sniper.ShootTime = 5;
-                sniper.ShootParticlePosition = Go("Muzzle", sniper.gameObject).transform;
+                sniper.ShootParticlePosition = Scenes.Child(sniper.gameObject, "Muzzle").transform;
                 sniper.ShootParticle = Engine.Prefab("Flash").transform;
             });
             Engine.Run(4.9f);
@@ -205,7 +205,7 @@ namespace Game.Tests
         [Fact]
         public void ResourcesMgrLoadsOnceAndCaches()
         {
-            ResourcesMgr mgr = Add<ResourcesMgr>("Mgr");
+            ResourcesMgr mgr = Scenes.Add<ResourcesMgr>(null, "Mgr");
             var first = new AudioClip { name = "first" };
             Engine.AddResource("Audio/Shot", first);
             Assert.Same(first, mgr.GetResouceLoad("Audio/Shot"));
@@ -217,7 +217,7 @@ namespace Game.Tests
         [Fact]
         public void ResourcesMgrLogsAWrongPathOnEveryTry()
         {
-            ResourcesMgr mgr = Add<ResourcesMgr>("Mgr");
+            ResourcesMgr mgr = Scenes.Add<ResourcesMgr>(null, "Mgr");
             Assert.Null(mgr.GetResouceLoad("Audio/Nothing"));
             Assert.Null(mgr.GetResouceLoad("Audio/Nothing"));
             Assert.Equal(2, Engine.Errors.FindAll(e => e.Contains("Audio/Nothingis wrong!")).Count);
@@ -227,9 +227,9 @@ namespace Game.Tests
         [Fact]
         public void StatueCtrlFillsTheFourSlidersOfTheChosenEntry()
         {
-            StatueCtrl ctrl = Add<StatueCtrl>("Statue");
-            ctrl.power = Add<UISlider>("Power"); ctrl.fireRate = Add<UISlider>("Rate");
-            ctrl.recoil = Add<UISlider>("Recoil"); ctrl.stabilety = Add<UISlider>("Stab");
+            StatueCtrl ctrl = Scenes.Add<StatueCtrl>(null, "Statue");
+            ctrl.power = Scenes.Add<UISlider>(null, "Power"); ctrl.fireRate = Scenes.Add<UISlider>(null, "Rate");
+            ctrl.recoil = Scenes.Add<UISlider>(null, "Recoil"); ctrl.stabilety = Scenes.Add<UISlider>(null, "Stab");
             ctrl.statues = new[] { new Statue(), new Statue { power = 0.4f, fireRate = 0.5f, recoil = 0.6f, stabilety = 0.7f } };
             ctrl.UpdateShow(1);
             Assert.Equal(new[] { 0.4f, 0.5f, 0.6f, 0.7f }, new[] { ctrl.power.value, ctrl.fireRate.value, ctrl.recoil.value, ctrl.stabilety.value });
@@ -238,8 +238,8 @@ namespace Game.Tests
         [Fact]
         public void StarCtrlLightsTheFirstStars()
         {
-            StarCtrl ctrl = Add<StarCtrl>("Stars");
-            ctrl.stars = new[] { Add<UISprite>("S1"), Add<UISprite>("S2"), Add<UISprite>("S3") };
+            StarCtrl ctrl = Scenes.Add<StarCtrl>(null, "Stars");
+            ctrl.stars = new[] { Scenes.Add<UISprite>(null, "S1"), Scenes.Add<UISprite>(null, "S2"), Scenes.Add<UISprite>(null, "S3") };
             Color unlit = ctrl.stars[2].color;
             ctrl.SetStar(2);
             Assert.Equal(Color.yellow, ctrl.stars[0].color);
@@ -277,7 +277,7 @@ namespace Game.Tests
             var nodes = new List<GameObject>();
             for (int i = 0; i < 3; i++)
             {
-                GameObject node = Go("Node" + i);
+                GameObject node = Scenes.Child(null, "Node" + i);
                 node.transform.position = new Vector3(i, 0, 0);
                 nodes.Add(node);
             }
