@@ -134,6 +134,9 @@ static class Host
 		UISprite sprite = t.GetComponent<UISprite>();
 		if(sprite != null)
 			parts.Add("[" + sprite.spriteName + "]" + (sprite.fillAmount < 1 ? " fill " + sprite.fillAmount.ToString("0.##") : "") + (sprite.color == Color.yellow ? " yellow" : ""));
+		UITexture texture = t.GetComponent<UITexture>();
+		if(texture != null)
+			parts.Add("[" + (texture.mainTexture != null ? texture.mainTexture.name : "") + "]");
 		UISlider slider = t.GetComponent<UISlider>();
 		if(slider != null)
 			parts.Add("slider " + slider.value.ToString("0.##"));
@@ -202,7 +205,21 @@ static class Host
 }
 
 /// <summary>
-/// NGUI's inspector wiring of a message box button: the OnClick goes to a method of the target
+/// The gun kit's part in the match scene: equipping the gun leaves its sight active, which shows the
+/// crosshair and hides the GunZoom overlay (OpticalSight.SetActive(true)).
+/// </summary>
+public class GunKit : MonoBehaviour
+{
+	public OpticalSight sight;
+
+	void Start()
+	{
+		sight.SetActive(true);
+	}
+}
+
+/// <summary>
+/// NGUI's inspector wiring of a button: the OnClick goes to a method of the target
 /// script. The target is a field, so Instantiate points it at the clone's script.
 /// </summary>
 public class ButtonMessage : MonoBehaviour

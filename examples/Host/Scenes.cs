@@ -128,7 +128,7 @@ static class Scenes
 		gunShop.btn_01 = new Texture2D(1, 1) { name = "btn_01" };
 		gunShop.btn_02 = new Texture2D(1, 1) { name = "btn_02" };
 		gunShop._getCoinBtn = Sprite(shop, "Window/TopUI/Btn_GetCoin");
-		gunShop._freeView = Sprite(shop, "Window/TopUI/Btn_FreeView").gameObject;
+		gunShop._freeView = MessageButton(gunShop, "Window/TopUI/Btn_FreeView", "FreeCoin");
 		gunShop._totalCoinLbl = Label(shop, "Window/TopUI/Lbl_Coin", "");
 		gunShop._center = Add<UICenterOnChild>(shop, "Window/Icons");
 		gunShop.IconPanel = gunShop._center.gameObject;
@@ -281,6 +281,7 @@ static class Scenes
 
 		GameObject crosshair = Sprite(ui, "Crosshair").gameObject;
 		crosshair.AddComponent<Animator>();
+		// Active until the sight, which finds it by name in Awake, is equipped and hides it.
 		GameObject gunZoom = Add<UITexture>(ui, "GunZoom").gameObject;
 		UISprite scope = Sprite(ui, "Scope");
 		ChangeSprite change = scope.gameObject.AddComponent<ChangeSprite>();
@@ -292,9 +293,13 @@ static class Scenes
 		GameObject gun = Child(fps, "Gun");
 		OpticalSight sight = gun.AddComponent<OpticalSight>();
 		sight.ZoomFOVLists = new float[] { 60, 30, 15, 8 };
-		sight.target = Child(gun, "Laser/Target");
-		sight.point = Child(gun, "Laser/Point");
-		sight.firePoint = Child(gun, "Laser/FirePoint").transform;
+		sight.CrosshairZoomImage = new Texture2D(1, 1) { name = "GunZoom" };
+		sight.target = Hidden(Sprite(gun, "Laser/Target").gameObject);
+		sight.point = Hidden(Sprite(gun, "Laser/Point").gameObject);
+		sight.firePoint = Hidden(Sprite(gun, "Laser/FirePoint").gameObject).transform;
+		gun.AddComponent<GunKit>().sight = sight;
+		Button(hud, "Btn_Zoom", sight.Zoom);
+		Button(hud, "Btn_Infrared", sight.InfraredTarget);
 
 		GameObject manager = new GameObject("GameManager");
 		SWAT_LevelData data = manager.AddComponent<SWAT_LevelData>();
@@ -389,20 +394,21 @@ static class Scenes
 		detail._titleLbl = Label(box, "Lbl_Title", "");
 		detail._contentLbl = Label(box, "Lbl_Content", "");
 		detail.buttonGroups = new[] { Child(box, "OnlyBuy"), Child(box, "OnlyReplay"), Child(box, "OnlyOK") };
-		BoxButton(detail, "OnlyBuy/Btn_Buy", "OnBuyClick");
-		BoxButton(detail, "OnlyBuy/Btn_Cancel", "OnCancleClick");
-		detail.replay = BoxButton(detail, "OnlyReplay/Btn_Replay", "OnReplayClick");
-		detail.freeview = BoxButton(detail, "OnlyReplay/Btn_FreeCoin", "OnFreeCoinClick");
-		BoxButton(detail, "OnlyReplay/Btn_Cancel", "OnCancleClick");
-		BoxButton(detail, "OnlyOK/Btn_OK", "OnOKClick");
+		MessageButton(detail, "OnlyBuy/Btn_Buy", "OnBuyClick");
+		MessageButton(detail, "OnlyBuy/Btn_Cancel", "OnCancleClick");
+		detail.replay = MessageButton(detail, "OnlyReplay/Btn_Replay", "OnReplayClick");
+		detail.freeview = MessageButton(detail, "OnlyReplay/Btn_FreeCoin", "OnFreeCoinClick");
+		MessageButton(detail, "OnlyReplay/Btn_Cancel", "OnCancleClick");
+		MessageButton(detail, "OnlyOK/Btn_OK", "OnOKClick");
 		return box;
 	}
 
-	static GameObject BoxButton(CommonUIDetail detail, string path, string method)
+	// A button below the target script wired in the inspector to one of its methods, private ones too.
+	static GameObject MessageButton(MonoBehaviour target, string path, string method)
 	{
-		ButtonMessage button = Add<ButtonMessage>(detail.gameObject, path);
-		button.target = detail;
+		ButtonMessage button = Add<ButtonMessage>(target.gameObject, path);
+		button.target = target;
 		button.method = method;
-		return Sprite(detail.gameObject, path).gameObject;
+		return Sprite(target.gameObject, path).gameObject;
 	}
 }

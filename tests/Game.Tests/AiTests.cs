@@ -318,6 +318,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnArmedEnemyNpcInsideItsFireRadiusShootsThePlayerUnalarmed()
+        {
+            Match m = StartMatch(Level1, GameManager.GameMode.Level, Mission(90, 5));
+            m.game.curHP = 1000;
+            Hero();
+            Npc<IdleNPC>(new Vector3(0, 0, 4), true, true);
+            Engine.Run(2);
+            Assert.True(m.game.curHP < 1000);
+        }
+
+        [Fact]
         public void AnAlarmedNpcObservesAndItsGroupFleesOrShoots()
         {
             Match m = StartMatch(Level1, GameManager.GameMode.Level, Mission(90, 5));

@@ -575,6 +575,7 @@ namespace Assets.Scripts.FPS
             // Distance in world units, and FireRadius is 5 by default.
             if (Vector3.Distance(transform.position, player.transform.position) < FireRadius)
             {
+                hasResponse = true;
                 SetState(state, NPCState.Shoot);
             }
         }
