@@ -146,7 +146,9 @@ public class GameManager : MonoBehaviour {
             }
 
         }
-        else if (Global.CurrentMode != GameMode.Survival && curTime <= 0)
+        // A death or a dead person that came while the action camera showed opens the prompt here
+        // once the camera is off, as the time out does.
+        else if ((Global.CurrentMode != GameMode.Survival && curTime <= 0) || curHP <= 0 || person != null)
         {
             ShowFree();
         }
@@ -301,7 +303,8 @@ public class GameManager : MonoBehaviour {
                     Global.ChallengeUnlocking = true;
                 }
 
-                if (curLevel + 1 == 16 && PlayerPrefs.GetInt("MaxLevel", 1) == 15)
+                // Survival unlocks the same way on the first clear of level 15 (MaxLevel 16).
+                if (curLevel + 1 == 15 && PlayerPrefs.GetInt("MaxLevel", 1) == 16)
                 {
                     Global.SurvivalUnlocking = true;
                 }
@@ -517,9 +520,9 @@ public class GameManager : MonoBehaviour {
     public void CheckPassLevel()
     {
         // The level passes once the current mission's kill target is met, the hero is alive, the
-        // action camera is off and the match is not lost.
+        // action camera is off and the match is not already won or lost.
         if (KillEnemyNum >= LevelDatas.Missions[curLevel].KillEnemy &&
-            curHP>0 &&!cameraOfAction.enabled && !gameOver)
+            curHP>0 &&!cameraOfAction.enabled && !gameOver && !nextLevel)
         {
             NextLevel();
         }

@@ -98,7 +98,10 @@ public class Line
          {
              if (Vector3.Dot(NodeList[startNode] - CurPos, NodeList[i] - CurPos) > 0 &&
                  Vector3.Distance(CurPos, NodeList[i]) < cloestDis)
+             {
                  cloestNode = i;
+                 cloestDis = Vector3.Distance(CurPos, NodeList[i]);
+             }
          }
         return cloestNode;
     }

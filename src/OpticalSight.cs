@@ -148,8 +148,9 @@ public class OpticalSight : MonoBehaviour {
     /// </summary>
     /// <param name="active">If set to <c>true</c> active.</param>
     public void SetActive(bool active) {
-        // Active is assigned before Zoom(1), because Zoom returns early when inactive.
-        Active = active;
+        // Active is true for Zoom(1), because Zoom returns early when inactive, and takes the
+        // given value after it.
+        Active = true;
         if (true == active) {
             SetCrosshairImg(true);
             SetCrosshairZoom();
@@ -159,6 +160,7 @@ public class OpticalSight : MonoBehaviour {
             SetLaserAndCrosshairState();
             Zoom(1);
         }
+        Active = active;
     }
 
     /// <summary>

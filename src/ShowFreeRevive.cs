@@ -86,12 +86,12 @@ public class ShowFreeRevive : MonoBehaviour
 
 	public void Show(GameObject go)
 	{
-		Global.isContinue = true;
 		SDKInit.Instance.ShowFreeViewAd (3);
 	}
 
 	void GetFreeCoin()
 	{
+		Global.isContinue = true;
 		IsFreeRevived = true;
 		GameManager.instance.FreeRevive ();	
 	}

@@ -46,8 +46,8 @@ public class TimeUtil
 
 		string introduceInfo = string.Empty;
 
-		// At 60 minutes or more with isShowHour false, an empty string is returned.
-		if (minute < 60)
+		// At 60 minutes or more with isShowHour false, the minutes go on counting, e.g. "75 : 20".
+		if (minute < 60 || !isShowHour)
 		{
 			introduceInfo = string.Format("{0} : {1}", minute < 10 ? "0" + minute : minute.ToString(), second < 10 ? "0" + second : second.ToString());
 		}

@@ -103,8 +103,8 @@ public class UIInit : MonoBehaviour {
 	public void GetHurt()
 	{
 		HurtEffect.SetActive (true);
-		// Every hit starts its own 2-second hide, so an earlier hit's coroutine can hide the flash
-		// of a later one early.
+		// Each hit restarts the 2-second hide, so an earlier hit does not hide a later one's flash.
+		StopAllCoroutines ();
 		StartCoroutine (HideEffect (2f));
 	}
 

@@ -170,7 +170,7 @@ namespace States
 
         /// <summary>
         /// Clears every handler on the current state, including the ones ChaseState added at build
-        /// time, so a later chase keeps only those AddEvents sets.
+        /// time, which StartChase adds again.
         /// </summary>
         public void RemoveEvents()
         {
@@ -243,14 +243,13 @@ namespace States
                 _fsm.TranslateState(_startState);
                 return;
             }
-            // Both checks can fire in one frame; the attack request, checked last, wins if
-            // TranslateState switches at once.
+            // A target out of attack range is chased; one in range is attacked again once
+            // _attackInternal seconds have passed since the attack set _timer.
             if (Vector3.Distance(transform.position, _target.transform.position) > _status._attackRange)
             {
                 _fsm.TranslateState("Chase");
             }
-            // Attacks again once _attackInternal seconds have passed since the attack set _timer.
-            if (_status._timer+_status._attackInternal < Time.time)
+            else if (_status._timer+_status._attackInternal < Time.time)
             {
                 _fsm.TranslateState("Attack");
             }
@@ -358,7 +357,8 @@ namespace States
             state.onOver += () => { OverChase(); };
             state.onUpdate += () => { UpdateChase(); };
             // Chase also drops a vanished or dead target and goes idle on a win; these handlers
-            // are added once, when the state is built.
+            // are added when the state is built and again by StartChase, since leaving it clears
+            // them.
             action = new StateWithEventMap.StateAction(TargetDisappear);
             state.addAction(EventType.TargetDisappear, action);
             action = new StateWithEventMap.StateAction(TargetDead);
@@ -397,6 +397,9 @@ namespace States
                 _interaction.SetStoppingDistance(5f);
             }
             AddEvents();
+            AddEvent(EventType.TargetDisappear, TargetDisappear);
+            AddEvent(EventType.TargetDead, TargetDead);
+            AddEvent(EventType.GameWin, GameWin);
         }
         #endregion
         #region 攻击
@@ -492,7 +495,7 @@ namespace States
         {
             StateWithEventMap state = new StateWithEventMap();
 
-            state.name = "BeHited";
+            state.name = "Behited";
             state.onStart += () => { StartBehited(); };
             state.onOver += () => { OverBehited(); };
             state.onUpdate += () => { UpdateBehited(); };

@@ -50,6 +50,7 @@ namespace UnityEngine
         [System.NonSerialized]
         Dictionary<string, AnimationState> states;
         WrapMode mode;
+        string queued;
 
         // Setting it sets every state too, as Unity does.
         public WrapMode wrapMode
@@ -112,6 +113,14 @@ namespace UnityEngine
             return true;
         }
 
+        // Starts the named state once every state playing now has stopped (Unity's default
+        // QueueMode.CompleteOthers).
+        public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f)
+        {
+            queued = animation;
+            return this[animation];
+        }
+
         public void Stop()
         {
             foreach (AnimationState s in States.Values)
@@ -146,6 +155,12 @@ namespace UnityEngine
                 else if (s.wrapMode == WrapMode.Once || s.wrapMode == WrapMode.Default)
                     Halt(s);
             }
+            foreach (AnimationState s in States.Values)
+                if (s.enabled)
+                    return;
+            if (queued != null)
+                CrossFade(queued);
+            queued = null;
         }
     }
 }

@@ -55,6 +55,13 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, Engine.Message(this, methodName) as IEnumerator);
         }
 
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in Engine.coroutines)
+                if (co.owner == this)
+                    co.done = true;
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });

@@ -72,6 +72,7 @@ namespace Game.Tests
             Assert.True(hit.EqualsCurState("Idle"));
             DinosaurStatus status = hit.GetComponent<DinosaurStatus>();
             status.ApplyDamage(50, AS_BulletHiter.BodyRegion.Body, null);
+            Assert.True(hit.EqualsCurState("Behited"));
             Engine.Frame();
             Engine.Frame();
             Assert.True(hit.EqualsCurState("Shout"));
@@ -106,6 +107,23 @@ namespace Game.Tests
                 m.ai.enemies[1].GetComponent<DinosaurStatus>().ApplyDamage(500, AS_BulletHiter.BodyRegion.Body, null);
             else
                 m.game.HurtPlayer(100);
+            Assert.True(attacker.EqualsCurState("Idle"));
+        }
+
+        [Fact]
+        public void ADinosaurWhoseTargetMovedOffChasesWithoutHittingFromAfarAndTheNewChaseCalmsOnGameWin()
+        {
+            Match m = StartMatch(Level1, GameManager.GameMode.Level, Mission(90, 1), Content("L", new Vector3(0, 0, 3.4f), new Vector3(40, 0, 60)));
+            Animal attacker = m.ai.enemies[0];
+            attacker._status._attackInternal = 0.2f;
+            m.ai.BroadCastToEnemies(Evt(EventType.EnemyCall));
+            Engine.Frame();
+            Assert.True(attacker.EqualsCurState("Attack"));
+            attacker.finalObject.transform.position = new Vector3(0, 0, -30);
+            Engine.Run(1);
+            Assert.True(attacker.EqualsCurState("Chase"));
+            Assert.Equal(90, m.game.curHP);
+            m.ai.enemies[1].GetComponent<DinosaurStatus>().ApplyDamage(500, AS_BulletHiter.BodyRegion.Body, null);
             Assert.True(attacker.EqualsCurState("Idle"));
         }
 
@@ -295,6 +313,18 @@ namespace Game.Tests
             Assert.Equal(1, m.game.KillEnemyNum);
             Engine.Run(3.1f);
             Assert.Null(GameObject.Find("Npc"));
+        }
+
+        [Fact]
+        public void AKilledNpcFacingThePlayerFallsForward()
+        {
+            StartMatch(Level1, GameManager.GameMode.Level, Mission(90, 5));
+            Hero();
+            IdleNPC npc = Npc<IdleNPC>(new Vector3(0, 0, 10), false, false);
+            npc.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, -1));
+            Engine.Frame();
+            npc.ApplyDamage(300, AS_BulletHiter.BodyRegion.Body);
+            Assert.True(npc.GetComponent<Animation>().IsPlaying("DeathF"));
         }
 
         [Fact]

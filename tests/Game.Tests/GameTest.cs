@@ -108,6 +108,9 @@ namespace Game.Tests
                 Scenes.MainScene();
                 Find<SWAT_LevelData>("GameManager").Missions = Enumerable.Repeat(mission, 20).ToArray();
             });
+            // the ad SDK's object, which the start page made and keeps
+            if (SDKInit.Instance == null)
+                new GameObject("SDKInit").AddComponent<SDKInit>();
             Open(Global.mainScene1);
             GameManager g = GameManager.instance;
             return new Match

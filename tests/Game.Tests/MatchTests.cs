@@ -109,6 +109,20 @@ namespace Game.Tests
             Assert.Equal(0f, UnityEngine.Time.timeScale);
         }
 
+        [Fact]
+        public void ADeathWhileTheActionCameraShowsOpensTheRevivePromptOnceTheCameraIsOff()
+        {
+            Match m = StartMatch(Lvl(1), Mode.Level, Mission(90, 1));
+            m.action.enabled = true;
+            m.game.HurtPlayer(100);
+            Engine.Frame();
+            Assert.False(m.revive.gameObject.activeSelf);
+            m.action.enabled = false;
+            Engine.Frame();
+            Assert.True(m.revive.gameObject.activeSelf);
+            Assert.True(m.revive._dead.activeSelf);
+        }
+
         // ---- G4 ----
         [Fact]
         public void PayingForARevivalRestoresLifeAndAtLeast30SecondsAndResumes()
@@ -171,12 +185,30 @@ namespace Game.Tests
             Assert.Contains("RiseSdk: ShowAd(passlevel)", Engine.Logs);
         }
 
+        [Fact]
+        public void CancellingAfterAnAdThatGaveNoRewardStillEndsTheMatch()
+        {
+            Match m = StartMatch(Lvl(2), Mode.Level, Mission(90, 1));
+            while (m.game._CurTime == 90)
+                Engine.Frame();
+            // dies in the frame of a clock tick, then the ad ends without its reward
+            m.game.HurtPlayer(100);
+            RiseSdkListener.RaiseAdEvent(RiseSdk.AdEventType.Reward, 99, "");
+            Tap(m.revive._btn_FreeView);
+            Assert.True(m.revive.gameObject.activeSelf);
+            Tap(m.revive._btn_Cancle);
+            Engine.Run(0.6f);
+            Assert.True(m.over.gameObject.activeSelf);
+        }
+
         // ---- G5 ----
         static Match Win(Level level, int revives)
         {
-            Match m = StartMatch(level, Mode.Level, Mission(90, 1), Content("L", new Vector3(0, 0, 40)));
+            Match m = StartMatch(level, Mode.Level, Mission(90, 1), Content("L", new Vector3(0, 0, 40), new Vector3(8, 0, 40)));
             m.game.ReviveCount = revives;
-            m.ai.enemies[0].GetComponent<DinosaurStatus>().ApplyDamage(500, AS_BulletHiter.BodyRegion.Body, null);
+            // the second kill comes in the delay after the target is met
+            foreach (var dinosaur in m.ai.enemies.ToArray())
+                dinosaur.GetComponent<DinosaurStatus>().ApplyDamage(500, AS_BulletHiter.BodyRegion.Body, null);
             Engine.Run(4.1f);
             return m;
         }
@@ -187,7 +219,8 @@ namespace Game.Tests
             Match m = Win(Lvl(1), 0);
             Assert.True(m.over.gameObject.activeSelf);
             Assert.True(m.over.winPart.activeSelf);
-            Assert.Equal("10", m.over.scoreLbl.text);
+            Assert.Equal("20", m.over.scoreLbl.text);
+            Assert.Single(Engine.Logs, l => l == "RiseSdk: ShowAd(passlevel)");
             Assert.Equal(300, PlayerPrefs.GetInt("Coin"));
             Assert.Equal(1 << 1, PlayerPrefs.GetInt("Level"));
             Assert.Equal(2, PlayerPrefs.GetInt("MaxLevel"));
@@ -226,15 +259,17 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(10, 11, 11, true, Level.State.UnLock)]
-        [InlineData(20, 21, 20, false, Level.State.Lock)]
-        public void TheFirstClearOfLevel10UnlocksTheChallengeAndLevel20StaysTheLast(int index, int maxLevel, int curLevel, bool challenge, Level.State next)
+        [InlineData(10, 11, 11, true, false, Level.State.UnLock)]
+        [InlineData(15, 16, 16, false, true, Level.State.UnLock)]
+        [InlineData(20, 21, 20, false, false, Level.State.Lock)]
+        public void TheFirstClearOfLevel10UnlocksTheChallengeOf15TheSurvivalAndLevel20StaysTheLast(int index, int maxLevel, int curLevel, bool challenge, bool survival, Level.State next)
         {
             PlayerPrefs.SetInt("MaxLevel", index);
             Win(Lvl(index), 0);
             Assert.Equal(maxLevel, PlayerPrefs.GetInt("MaxLevel"));
             Assert.Equal(curLevel, PlayerPrefs.GetInt("CurLevel"));
             Assert.Equal(challenge, Global.ChallengeUnlocking);
+            Assert.Equal(survival, Global.SurvivalUnlocking);
             Assert.Equal(next, Data.levelMap[index + 1].state);
         }
 
@@ -307,6 +342,11 @@ namespace Game.Tests
             Assert.Equal("Scope1", Find<UISprite>("UIRoot/Scope").spriteName);
             sight.ComputeZoomFOV();
             Assert.Equal(51.36f, cam.fieldOfView, 2);
+            sight.Zoom();
+            sight.SetActive(false);
+            Assert.Equal(1, sight.IndexZoom);
+            Assert.Null(GameObject.Find("UIRoot/GunZoom"));
+            Assert.Equal("Scope1", Find<UISprite>("UIRoot/Scope").spriteName);
         }
 
         [Fact]

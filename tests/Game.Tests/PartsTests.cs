@@ -169,6 +169,8 @@ namespace Game.Tests
             Assert.Equal("Flash(Clone)", sniper.ShootParticlePosition.GetChild(0).name);
             Assert.Contains("AudioSource Sniper: Shot", Engine.Logs);
             sniper.Bolt();
+            Assert.True(anim.IsPlaying("Add") && !anim.IsPlaying("Idle"));
+            Engine.Run(1.1f);
             Assert.True(anim.IsPlaying("Idle"));
         }
 
@@ -176,7 +178,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(65, true, "01 : 05")]
         [InlineData(3725, true, "1 : 02 : 05")]
-        [InlineData(3725, false, "")]
+        [InlineData(3725, false, "62 : 05")]
         public void TimeUtilShowsSecondsAsMinutesOrHours(int seconds, bool showHour, string text)
         {
             Assert.Equal(text, TimeUtil.FormatSecondToString(seconds, showHour));
@@ -198,7 +200,7 @@ namespace Game.Tests
         public void TimeUtilMillisecondFormShowsHoursOnlyWhenAsked()
         {
             Assert.Equal("1 : 02 : 05:00", TimeUtil.FormatMilliSecondsToString(3725000, 2, true));
-            Assert.Equal(":00", TimeUtil.FormatMilliSecondsToString(3725000));
+            Assert.Equal("62 : 05:00", TimeUtil.FormatMilliSecondsToString(3725000));
         }
 
         // C5
@@ -288,6 +290,20 @@ namespace Game.Tests
             AssertNear(new Vector3(x, 0, 0), pos);
             Assert.Equal(finish, line.finish);
             Assert.True(line.end);
+        }
+
+        [Fact]
+        public void LineTakesTheClosestNodeTowardItsNearerEnd()
+        {
+            var nodes = new List<GameObject>();
+            foreach (Vector3 at in new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 5), new Vector3(2, 0, 10), new Vector3(3, 0, 15), new Vector3(0, 0, 30) })
+            {
+                GameObject node = Scenes.Child(null, "Node");
+                node.transform.position = at;
+                nodes.Add(node);
+            }
+            var line = new Line(nodes.ToArray()) { CurPos = new Vector3(10, 0, 5) };
+            Assert.Equal(1, line.GetClosedNode());
         }
     }
 }

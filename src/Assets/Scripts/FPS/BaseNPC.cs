@@ -100,12 +100,12 @@ namespace Assets.Scripts.FPS
 
         protected void DieAnimation()
         {
-            // Player direction in local space with height dropped, so the dot product with forward
-            // gives front (positive) or back (negative).
+            // Player direction in local space with height dropped, so the dot product with local
+            // forward gives front (positive) or back (negative).
             Vector3 hitPoint = transform.InverseTransformDirection(player.transform.position - transform.position);
             hitPoint.y = 0; hitPoint.Normalize();
 
-            float dot = Vector3.Dot(transform.forward, hitPoint);
+            float dot = Vector3.Dot(Vector3.forward, hitPoint);
             animation.wrapMode = WrapMode.Once;
             if (isEnemy)
             {

@@ -33,7 +33,7 @@ namespace Assets.Scripts.SWAT
     {
         mAnimation.Play(BoltAnimtationStr);
         // The bolt clip plays, then fades to idle over one second.
-        mAnimation.CrossFade(IdleAnimtationStr,1f);
+        mAnimation.CrossFadeQueued(IdleAnimtationStr,1f);
 
     }
     private void Update()
