@@ -104,7 +104,7 @@ public class OpticalSight : MonoBehaviour {
     private void MobileZoomDelta(float flag){
         if (flag > ZoomFOVLists.Length) return;
         if(flag > 1)
-            IndexZoom = (int)Mathf.FloorToInt(flag);
+            IndexZoom = Mathf.FloorToInt(flag);
     }
 
     public void SetLaserAndCrosshairState(){

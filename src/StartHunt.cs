@@ -54,7 +54,7 @@ public class StartHunt : MonoBehaviour
 		// are 31 steps.
 		if (frames > Global.flowRate)
 			frames = 0;
-		render.material.SetFloat ("_uvadd", (float)frames/(float)Global.flowRate);
+		render.material.SetFloat ("_uvadd", (float)frames/Global.flowRate);
 		frames ++;
 	}
 

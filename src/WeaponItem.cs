@@ -9,7 +9,7 @@ public class WeaponItem : MonoBehaviour {
 
 	void Awake()
 	{
-		weapon = base.transform.GetChild (0).GetComponent<Rigidbody> ();
+		weapon = transform.GetChild (0).GetComponent<Rigidbody> ();
 	}
 	
 	void OnDragEnd ()
