@@ -585,7 +585,7 @@ namespace Assets.Scripts.FPS
             GameObject audioObject = new GameObject("SoundHit");
             AS_SoundOnHit soundhit = audioObject.AddComponent<AS_SoundOnHit>();
             audioObject.transform.position = point;
-            audioObject.GetComponent<AS_SoundOnHit>().Sounds = ShootSounds;
+            soundhit.Sounds = ShootSounds;
             Destroy(audioObject, 2f);
         }
 
