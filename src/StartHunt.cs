@@ -42,7 +42,7 @@ public class StartHunt : MonoBehaviour
 		RiseSdk.Instance.ShowBanner("default",4);
 		AudioManager.Instance.Play("MainBgm");
 		// Slot 4's reward grants 200 coins; the gift click and FreeCoin both show this slot.
-		SDKInit.Instance.PrepareFreeView(4, GetFreeCoin1);
+		SDKInit.Instance.PrepareFreeView(4, GetFreeCoin);
 	}
 
 	void Update()
@@ -83,7 +83,7 @@ public class StartHunt : MonoBehaviour
 		SDKInit.Instance.ShowFreeViewAd (4);
 	}
 
-	void GetFreeCoin1()
+	void GetFreeCoin()
 	{
 		// Reads and writes back the stored total, then refreshes the label from the stored value.
 		PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt ("Coin",0) + 200);
