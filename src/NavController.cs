@@ -68,8 +68,8 @@ public class NavController : MonoBehaviour
     /// <summary>
     /// True stands still, false moves again.
     /// </summary>
-    public void Rasterize(bool stand)
+    public void SetStopped(bool stopped)
     {
-        _agent.isStopped = stand;
+        _agent.isStopped = stopped;
     }
 }

@@ -207,7 +207,7 @@ namespace States
 
         protected virtual void OverIdle()
         {
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
             RemoveEvents();
         }
 
@@ -217,7 +217,7 @@ namespace States
             _thinkTime = Random.Range(150, 300);
             _animation.wrapMode = WrapMode.Loop;
             _animation.CrossFade("Idle",0.3f);
-            _interaction.Rasterize(true);
+            _interaction.SetStopped(true);
             AddEvents();
         }
         #endregion
@@ -257,7 +257,7 @@ namespace States
 
         protected virtual void OverWait()
         {
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
             RemoveEvents();
         }
 
@@ -266,7 +266,7 @@ namespace States
             _thinkTime = Random.Range(150, 300);
             _animation.wrapMode = WrapMode.Loop;
             _animation.CrossFade("Idle",0.3f);
-            _interaction.Rasterize(true);
+            _interaction.SetStopped(true);
             if (_audioSource && _status._idleClip)
             {
                 _audioSource.PlayOneShot(_status._idleClip);
@@ -299,7 +299,7 @@ namespace States
 
         protected virtual void OverObserve()
         {
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
             RemoveEvents();
         }
 
@@ -308,7 +308,7 @@ namespace States
             _animation.wrapMode = WrapMode.Loop;
             _thinkTime = Random.Range(60, 120);
             _animation.CrossFade("Observe",0.3f);
-            _interaction.Rasterize(true);
+            _interaction.SetStopped(true);
             AddEvents();
         }
         #endregion
@@ -343,7 +343,7 @@ namespace States
             _animation.wrapMode = WrapMode.Loop;
             _animation.CrossFade("Walk",0.3f);
             _interaction.SetSpeed(_status._walkSpeed);
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
             AddEvents();
         }
         #endregion
@@ -384,7 +384,7 @@ namespace States
         {
             _animation.wrapMode = WrapMode.Loop;
             _animation.CrossFade("Run",0.3f);
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
             _interaction.SetSpeed(_status._runSpeed);
             _interaction.SetChaseObject(_target);
             // Stops nearer the player (1.5) than a person (5).
@@ -471,7 +471,7 @@ namespace States
 
         protected virtual void OverAttack()
         {
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
         }
 
         protected virtual void StartAttack()
@@ -485,7 +485,7 @@ namespace States
             // blending.
             _animation.Stop();
             _animation.CrossFade("Attack"+_status._attack[index],0.1f,PlayMode.StopAll);
-            _interaction.Rasterize(true);
+            _interaction.SetStopped(true);
             // Start of the cooldown that Wait measures.
             _status._timer = Time.time;
         }
@@ -556,7 +556,7 @@ namespace States
             evt.msg = EventType.EnemyCall;
             evt.obj = _target;
             AIContainer.Instance.BroadCastToEnemies(evt);
-            _interaction.Rasterize(true);
+            _interaction.SetStopped(true);
         }
         protected virtual void UpdateShout()
         {
@@ -576,7 +576,7 @@ namespace States
         }
         protected virtual void OverShout()
         {
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
         }
         #endregion
         #region 死亡
@@ -597,7 +597,7 @@ namespace States
             _animation.wrapMode = WrapMode.Once;
             SelectDeathAnimation();
             _animation.CrossFade("Death" + range,0.3f,PlayMode.StopAll);
-            _interaction.Rasterize(true);
+            _interaction.SetStopped(true);
             if (_status._deathClip)
             {
                 AIContainer.Instance.PlayAudioClip(_status._deathClip);
@@ -629,7 +629,7 @@ namespace States
         }
         protected virtual void OverDeath()
         {
-            _interaction.Rasterize(false);
+            _interaction.SetStopped(false);
         }
         #endregion
 
@@ -782,9 +782,9 @@ namespace States
             AIContainer.Instance.BroadCastToEnemies(evt);
         }
         //添加寻路接口
-        public void Rasterize(bool print)
+        public void SetStopped(bool stopped)
         {
-            _interaction.Rasterize(print);
+            _interaction.SetStopped(stopped);
         }
 
         public void TranslateState(string state)
