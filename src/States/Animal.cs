@@ -25,7 +25,7 @@ namespace States
         /// <summary>
         /// Suffix of the chosen death clip, e.g. 2 selects "Death2"; set by SelectDeathAnimation.
         /// </summary>
-        private int range;
+        private int deathIndex;
         /// <summary>
         /// Set once a footstep has fired in the current animation cycle so each cycle plays at most
         /// one step.
@@ -596,7 +596,7 @@ namespace States
         {
             _animation.wrapMode = WrapMode.Once;
             SelectDeathAnimation();
-            _animation.CrossFade("Death" + range,0.3f,PlayMode.StopAll);
+            _animation.CrossFade("Death" + deathIndex,0.3f,PlayMode.StopAll);
             _interaction.SetStopped(true);
             if (_status._deathClip)
             {
@@ -621,7 +621,7 @@ namespace States
                 return;
             }
             // Blood spawns at the root bone once, at 60% of the death clip or when it ended.
-            if (Mathf.Repeat(_animation["Death" + range].normalizedTime, 1.0f) > 0.6f||!_animation.IsPlaying("Death"+range))
+            if (Mathf.Repeat(_animation["Death" + deathIndex].normalizedTime, 1.0f) > 0.6f||!_animation.IsPlaying("Death"+deathIndex))
             {
                 AIContainer.Instance.blood(root_m);
                 hasblood = true;
@@ -710,13 +710,13 @@ namespace States
             // With every side blocked, clip 1 is used.
             if (items.Count == 0)
             {
-                range = 1;
+                deathIndex = 1;
                 return;
             }
             int index = Random.Range(0, items.Count);
-            range = items[index];
+            deathIndex = items[index];
             // Overrides the random pick, so clip 2 is always played.
-            range = 2;
+            deathIndex = 2;
         }
 
         public void PlayIdleAnimation()
@@ -755,7 +755,7 @@ namespace States
         public void PlayDeadAnimation()
         {
             SelectDeathAnimation();
-            _animation.CrossFade("Death" + range,0.3f,PlayMode.StopAll);
+            _animation.CrossFade("Death" + deathIndex,0.3f,PlayMode.StopAll);
         }
 
         //死亡动画播放的时候 ，停止刚体运动
@@ -904,7 +904,7 @@ namespace States
             {
                 return;
             }
-            if (Mathf.Repeat(_animation["Death" + range].normalizedTime, 1.0f) > 0.6f||!_animation.IsPlaying("Death"+range))
+            if (Mathf.Repeat(_animation["Death" + deathIndex].normalizedTime, 1.0f) > 0.6f||!_animation.IsPlaying("Death"+deathIndex))
             {
                 AIContainer.Instance.blood(root_m);
                 hasblood = true;
