@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Does the engine's part: registers the scenes and resources, loads StartPage, runs the frame loop
-/// and takes the player's typed commands (see shared/HOST.md and the README).
+/// and takes the player's typed commands (see the README).
 /// </summary>
 static class Host
 {
