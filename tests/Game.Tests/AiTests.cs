@@ -7,7 +7,7 @@ using EventType = States.EventType;
 
 namespace Game.Tests
 {
-    /// <summary>The state machine, A1 dinosaurs, A2 civilians, A3 NPCs, A4 destructibles.</summary>
+    /// <summary>The state machine, dinosaurs, civilians, NPCs and destructibles.</summary>
     public class AiTests : GameTest
     {
         static Level Level1 { get { return new Level { index = 1, targetEnemy = 1, state = global::Level.State.UnLock }; } }
@@ -63,7 +63,7 @@ namespace Game.Tests
             Assert.Equal(3, log.Count);
         }
 
-        // ---- A1 ----
+        // ---- dinosaurs ----
         [Fact]
         public void AHitDinosaurRoarsCallsTheOthersChasesAttacksAndDiesAsAKill()
         {
@@ -157,7 +157,7 @@ namespace Game.Tests
             Assert.Equal(0f, Time.timeScale);
         }
 
-        // ---- A2 ----
+        // ---- civilians ----
         [Fact]
         public void ASpawnedCivilianRunsFromANearDinosaurToTheNearestSafeArea()
         {
@@ -230,7 +230,7 @@ namespace Game.Tests
             Assert.True(m.revive._populacedead.activeSelf);
         }
     
-        // ---- A3 ----
+        // ---- NPCs ----
         static BaseNPC.NPCState S(BaseNPC npc) { return npc.state; }
 
         /// <summary>The hero the NPCs look for (tag Player, child FPSmain) and their container.</summary>
@@ -378,7 +378,7 @@ namespace Game.Tests
             Assert.Equal(BaseNPC.NPCState.Escape, S(alarmed));
         }
 
-        // ---- A4 ----
+        // ---- destructibles ----
         [Fact]
         public void ADestroyedBarrelScoresExplodesPushesAndDamagesWhatIsNear()
         {

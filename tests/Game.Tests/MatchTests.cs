@@ -6,7 +6,7 @@ using Mode = GameManager.GameMode;
 
 namespace Game.Tests
 {
-    /// <summary>G1-G7: the match, from its start to the win, with the clock, hurt, revive, pause and scope.</summary>
+    /// <summary>The match, from its start to the win, with the clock, hurt, revive, pause and scope.</summary>
     public class MatchTests : GameTest
     {
         static Level Lvl(int index, Level.State state = Level.State.UnLock, int stars = 0)
@@ -27,7 +27,7 @@ namespace Game.Tests
             Engine.Frame();
         }
 
-        // ---- G1 ----
+        // ---- match start ----
         [Fact]
         public void ALevelMatchLoadsItsContentClockStartPositionLifeAndOnlyTheRowsItsMissionAsks()
         {
@@ -63,7 +63,7 @@ namespace Game.Tests
             Assert.Equal(describe, Text("UIRoot/TipPanel/Lbl_Describe"));
         }
 
-        // ---- G2 ----
+        // ---- clock ----
         [Fact]
         public void TheClockCountsDownAndAtZeroOpensTheRevivePrompt()
         {
@@ -89,7 +89,7 @@ namespace Game.Tests
             Assert.Equal(time, m.game._CurTime);
         }
 
-        // ---- G3 ----
+        // ---- hurt and death ----
         [Fact]
         public void HurtLowersTheLifeBarFlashesAndAtZeroOpensTheRevivePromptAsDead()
         {
@@ -123,7 +123,7 @@ namespace Game.Tests
             Assert.True(m.revive._dead.activeSelf);
         }
 
-        // ---- G4 ----
+        // ---- revive ----
         [Fact]
         public void PayingForARevivalRestoresLifeAndAtLeast30SecondsAndResumes()
         {
@@ -201,7 +201,7 @@ namespace Game.Tests
             Assert.True(m.over.gameObject.activeSelf);
         }
 
-        // ---- G5 ----
+        // ---- win ----
         static Match Win(Level level, int revives)
         {
             Match m = StartMatch(level, Mode.Level, Mission(90, 1), Content("L", new Vector3(0, 0, 40), new Vector3(8, 0, 40)));
@@ -273,7 +273,7 @@ namespace Game.Tests
             Assert.Equal(next, Data.levelMap[index + 1].state);
         }
 
-        // ---- G6 ----
+        // ---- pause menu ----
         [Fact]
         public void EscapePausesContinueResumesAndEscapeWhilePausedGoesToTheStartPage()
         {
@@ -315,7 +315,7 @@ namespace Game.Tests
             Assert.Equal(scene, Engine.CurrentScene);
         }
 
-        // ---- G7 ----
+        // ---- scope ----
         [Fact]
         public void ZoomStepsSwapCrosshairAndScopeSlowTheTouchPadAndEaseTheFieldOfView()
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>M1-M6: start page, gun shop, level select, loading, message box, ads; Data's rules.</summary>
+    /// <summary>Start page, gun shop, level select, loading, message box, ads; Data's rules.</summary>
     public class MenuTests : GameTest
     {
         static void Click(string path)
@@ -13,7 +13,7 @@ namespace Game.Tests
             Engine.Frame();
         }
 
-        // ---- M1 ----
+        // ---- start page ----
         [Fact]
         public void ANewPlayersStartPageShowsNoCoinsTheGiftAdds200AndStartOpensTheGunShop()
         {
@@ -52,7 +52,7 @@ namespace Game.Tests
             Assert.Null(Box());
         }
 
-        // ---- M2 ----
+        // ---- gun shop ----
         [Fact]
         public void TheGunShopPagesToALockedGunBuysItAndPlaySavesIt()
         {
@@ -125,7 +125,7 @@ namespace Game.Tests
             Assert.Equal(Global.startPage, Engine.CurrentScene);
         }
 
-        // ---- M3 ----
+        // ---- level select ----
         [Fact]
         public void LevelSelectDrawsLevelsByStateAndAClickShowsTheLevelThenPlayLoads()
         {
@@ -223,7 +223,7 @@ namespace Game.Tests
             Assert.Equal(6, Data.weaponList.Count);
         }
 
-        // ---- M4 ----
+        // ---- loading ----
         [Fact]
         public void LoadingShowsOneTipFillsTheBarOver200FramesThenOpensTheMatch()
         {
@@ -244,7 +244,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // ---- M5 ----
+        // ---- message box ----
         [Theory]
         [InlineData(MessageBox.Style.OnlyBuy, "OnBuyClick", MessageBox.Result.Buy)]
         [InlineData(MessageBox.Style.OnlyReplay, "OnReplayClick", MessageBox.Result.Replay)]
@@ -282,7 +282,7 @@ namespace Game.Tests
             Assert.Null(Box());
         }
 
-        // ---- M6 ----
+        // ---- ads ----
         [Fact]
         public void ARewardSlotsCallbackRunsOncePerPrepareAndOnlyForItsSlot()
         {

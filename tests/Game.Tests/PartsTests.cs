@@ -5,10 +5,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>C1-C7: the small parts, and the path rule of Line (A3).</summary>
+    /// <summary>The small parts, and the path rule of the NPCs' Line.</summary>
     public class PartsTests : GameTest
     {
-        // C1
+        // transforms and props
         [Fact]
         public void SmoothFollowDampsHeightAndYawThenSettlesBehindTheTarget()
         {
@@ -120,7 +120,7 @@ namespace Game.Tests
             AssertNear(new Vector3(9, 9, 9), extra.transform.localPosition);
         }
 
-        // C2
+        // CarSpawner
         [Fact]
         public void CarSpawnerPutsTwoCarsPerIntervalOnTheFirstTwoRoads()
         {
@@ -145,7 +145,7 @@ namespace Game.Tests
             Assert.Equal(4, Object.FindObjectsOfType<CarAnimator>().Length);
         }
 
-        // C3
+        // MainMenuSniper
         [Fact]
         public void MainMenuSniperShootsEveryShootTimeAndShowsTheMuzzleFlash()
         {
@@ -174,7 +174,7 @@ namespace Game.Tests
             Assert.True(anim.IsPlaying("Idle"));
         }
 
-        // C4
+        // TimeUtil
         [Theory]
         [InlineData(65, true, "01 : 05")]
         [InlineData(3725, true, "1 : 02 : 05")]
@@ -203,7 +203,7 @@ namespace Game.Tests
             Assert.Equal("62 : 05:00", TimeUtil.FormatMilliSecondsToString(3725000));
         }
 
-        // C5
+        // ResourcesMgr
         [Fact]
         public void ResourcesMgrLoadsOnceAndCaches()
         {
@@ -225,7 +225,7 @@ namespace Game.Tests
             Assert.Equal(2, Engine.Errors.FindAll(e => e.Contains("Audio/Nothingis wrong!")).Count);
         }
 
-        // C6
+        // StatueCtrl and StarCtrl
         [Fact]
         public void StatueCtrlFillsTheFourSlidersOfTheChosenEntry()
         {
@@ -249,7 +249,7 @@ namespace Game.Tests
             Assert.Equal(unlit, ctrl.stars[2].color);
         }
 
-        // C7
+        // AudioManager
         [Fact]
         public void AudioManagerPlaysMusicAtTheSavedVolumeAndOneShotsAtAPoint()
         {
@@ -269,7 +269,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("OneShot Hit"));
         }
 
-        // A3's path rule: Line
+        // the NPCs' path: Line
         [Theory]
         [InlineData(Line.Mode.Once, 2f, true)]
         [InlineData(Line.Mode.PingPang, 0f, true)]
